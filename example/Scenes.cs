@@ -172,7 +172,7 @@ public static class Scenes
         follow.PlayerBOB = bob;
 
         GroundDestroyerScript grounds = Trigger(Box("GroundDestroyer", 0, -13, 20, 1, "Untagged", camera.transform)).AddComponent<GroundDestroyerScript>();
-        grounds.GOSpawn = Platforms.Select((kind, i) => Engine.Prefab(Platform(kind, 0, "Platform" + i))).ToArray();
+        grounds.GOSpawn = Platforms.Select((kind, i) => Engine.Prefab(Platform(kind, 0, kind + i))).ToArray();
         grounds.main_camera = camera;
         Box("MonsterDestroyer", 0, -14, 20, 1, "Untagged", camera.transform).AddComponent<MonsterDestroyer>();
         Make("MonsterSpawn", 0, 7, camera.transform).AddComponent<MonsterSpawn>().monster = Monster<MonsterDown>();

@@ -10,7 +10,7 @@ public class PowerUp_Collider : MonoBehaviour
     public GameObject BackGroundSound;
 
     /// <summary>
-    /// The power-up lasts 20 s; collecting another one starts a second, separate timer.
+    /// The power-up lasts 20 s; collecting another one starts the 20 s again.
     /// </summary>
     IEnumerator StopPowerUp()
     {
@@ -24,6 +24,7 @@ public class PowerUp_Collider : MonoBehaviour
         PLAY_POWERUP_SOUND();
         Destroy(other.gameObject);
         PowerUp.SetActive(true);
+        StopAllCoroutines();
         StartCoroutine(StopPowerUp());
     }
     void PLAY_BACKGROUND_SOUND()

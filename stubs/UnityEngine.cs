@@ -133,6 +133,11 @@ namespace UnityEngine
             Engine.Resume(this, routine);
         }
 
+        public void StopAllCoroutines()
+        {
+            Engine.timers.RemoveAll(timer => timer.owner == this && timer.routine != null);
+        }
+
         public void Invoke(string methodName, float time)
         {
             Engine.timers.Add((Engine.time + time, this, null, methodName));

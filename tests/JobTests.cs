@@ -347,14 +347,16 @@ public class JobTests
     }
 
     [Fact]
-    public void PowerUpLasts20SecondsWithItsMusic()
+    public void PowerUpLasts20SecondsFromTheLastPickupWithItsMusic()
     {
-        Open();
+        GameObject bob = Open();
         Place("PowerUp", 0);
         Engine.Step();
         Assert.DoesNotContain(Engine.objects, o => o.tag == "PowerUp");
         Assert.True(Find("BOBPowerUp").activeSelf && Find("Power_up_sound").activeSelf);
         Assert.False(Find("BG_Sound").activeSelf);
+        Run(10);
+        Place("PowerUp", 0).transform.position = bob.transform.position - new Vector3(0, 1, 0);
         Run(19.9f);
         Assert.True(Find("BOBPowerUp").activeSelf);
         Run(0.2f);

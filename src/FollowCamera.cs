@@ -41,8 +41,7 @@ public class FollowCamera : MonoBehaviour
         interstitial = new InterstitialAd("YOUR_INTERSTITIAL_AD_UNIT_ID");
         AdRequest request = new AdRequest.Builder().Build();
         interstitial.LoadAd(request);
-        // -1 is SleepTimeout.NeverSleep, so the screen stays on during play.
-        Screen.sleepTimeout = -1;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
     }
     void Update()

@@ -7,7 +7,7 @@ using Object = UnityEngine.Object;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// The jobs of shared/JOBS.md, run through the scenes that example/ builds.
+/// The game's jobs, run through the scenes that example/ builds.
 /// </summary>
 public class JobTests
 {

@@ -115,12 +115,12 @@ public class BallControl : MonoBehaviour
     }
     void PLAYER_PREF()
     {
-        int temp = (int)ScoreManager.Meter;
-        PlayerPrefs.SetInt("Player Score",temp);
-        int a = PlayerPrefs.GetInt("HighScore", 0);
-        if (a < ScoreManager.Meter)
+        int score = (int)ScoreManager.Meter;
+        PlayerPrefs.SetInt("Player Score",score);
+        int high_score = PlayerPrefs.GetInt("HighScore", 0);
+        if (high_score < ScoreManager.Meter)
         {
-            PlayerPrefs.SetInt("HighScore", temp);
+            PlayerPrefs.SetInt("HighScore", score);
         }
     }
     private void OnCollisionEnter2D(Collision2D other)

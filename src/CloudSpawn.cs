@@ -24,9 +24,9 @@ public class CloudSpawn : MonoBehaviour
         // z of 12 keeps clouds behind the gameplay layer.
         Vector3 spawnPoint = new Vector3(transform.position.x, transform.position.y, 12.0f);
 
-        GameObject pipe = Instantiate(cloud, spawnPoint, Quaternion.identity) as GameObject;
+        GameObject newCloud = Instantiate(cloud, spawnPoint, Quaternion.identity);
         // Parented to the spawner so clouds move with it.
-        pipe.transform.parent = transform;
+        newCloud.transform.parent = transform;
        
         Invoke("Spawn", 20);
     }

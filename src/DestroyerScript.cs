@@ -8,18 +8,18 @@ public class DestroyerScript : MonoBehaviour
 {
     public GameObject Left_Tree;
     public GameObject Right_Tree;
-    private float zDir;
-    private float yLeft_Tree_Dir;
-    private float yRight_Tree_Dir;
+    private float zPos;
+    private float yLeft_Tree_Pos;
+    private float yRight_Tree_Pos;
     public float Left_tree_x_pos;
     public float right_tree_x_pos;
 
     void Start ()
     {
-        zDir = 0.5f;
+        zPos = 0.5f;
         // Both sides start their height counter at 21, so the first replacement appears at y 26.
-        yLeft_Tree_Dir = 21;
-        yRight_Tree_Dir = 21;
+        yLeft_Tree_Pos = 21;
+        yRight_Tree_Pos = 21;
     }
 	
 	void Update ()
@@ -43,15 +43,15 @@ public class DestroyerScript : MonoBehaviour
     {
         // Left tree depth grows by 0.1 per spawn, so later trees layer in front or behind; right
         // trees stay at z 0.8.
-        zDir += 0.1f;
-        yLeft_Tree_Dir += 5;
-        Vector3 pos = new Vector3(Left_tree_x_pos, yLeft_Tree_Dir, zDir);
+        zPos += 0.1f;
+        yLeft_Tree_Pos += 5;
+        Vector3 pos = new Vector3(Left_tree_x_pos, yLeft_Tree_Pos, zPos);
         Instantiate(Left_Tree, pos, Quaternion.identity);
     }
     void MAKE_RIGHT_TREE()
     {
-        yRight_Tree_Dir += 5;
-        Vector3 pos = new Vector3(right_tree_x_pos, yRight_Tree_Dir, 0.8f);
+        yRight_Tree_Pos += 5;
+        Vector3 pos = new Vector3(right_tree_x_pos, yRight_Tree_Pos, 0.8f);
         Instantiate(Right_Tree, pos, Quaternion.identity);
     }
 

@@ -20,7 +20,7 @@ public class FollowCamera : MonoBehaviour
     public Vector3 offset;
     public Sprite Fear;
     public GameObject Fear_Margin;
-    bool c_flag;
+    bool dead_flag;
     public SoundScript sound;
     public GameObject BG_Sound;
     public GameObject Power_up_sound;
@@ -53,15 +53,14 @@ public class FollowCamera : MonoBehaviour
     }
     void FixedUpdate()
     {
-            // The camera only ever rises with the player and never follows it down.
-            if (target.transform.position.y > transform.position.y)
-            {
-                Vector3 posNoZ = new Vector3(0f, target.transform.position.y, -10);
-            transform.position = posNoZ;
+        // The camera only ever rises with the player and never follows it down.
+        if (target.transform.position.y > transform.position.y)
+        {
+            transform.position = new Vector3(0f, target.transform.position.y, -10);
         }
-        // c_flag latches the death state, so this branch runs every physics step once the player
+        // dead_flag latches the death state, so this branch runs every physics step once the player
         // has fallen below the margin.
-        if (target.transform.position.y < Fear_Margin.transform.position.y || c_flag)
+        if (target.transform.position.y < Fear_Margin.transform.position.y || dead_flag)
         {
             // Removing BallControl stops all input and bounce handling.
             Destroy(target.GetComponent<BallControl>());
@@ -82,7 +81,7 @@ public class FollowCamera : MonoBehaviour
                 sound.SoundPlay(9);
                 fear_sound = true;
             }
-            c_flag = true;
+            dead_flag = true;
         }
     }
     void GAMEOVER_SCREEN_VISIBLE()
@@ -126,14 +125,14 @@ public class FollowCamera : MonoBehaviour
     void PLAYER_PREF()
     {
         PlayerPrefs.SetInt("Player Score", (int)ScoreManager.Meter);
-        int temp = (int)ScoreManager.Meter;
-        int a = PlayerPrefs.GetInt("HighScore", 0);
+        int score = (int)ScoreManager.Meter;
+        int high_score = PlayerPrefs.GetInt("HighScore", 0);
         // The leaderboard is reported only when a new high score is set and the user is signed in.
-        if (a < ScoreManager.Meter)
+        if (high_score < ScoreManager.Meter)
         {
-            PlayerPrefs.SetInt("HighScore", (int)ScoreManager.Meter);
+            PlayerPrefs.SetInt("HighScore", score);
             if(Social.localUser.authenticated)
-            Social.ReportScore(temp, "YOUR_LEADERBOARD_ID", (bool success) => {
+            Social.ReportScore(score, "YOUR_LEADERBOARD_ID", (bool success) => {
             });
         }
     }

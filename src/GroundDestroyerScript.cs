@@ -10,7 +10,7 @@ public class GroundDestroyerScript : MonoBehaviour
     public GameObject main_camera;
     float pos;
     float spawn_position;
-    int a;
+    int ground_index;
     
     // Use this for initialization
     void Start ()
@@ -48,12 +48,12 @@ public class GroundDestroyerScript : MonoBehaviour
         // excludes the maximum, so GOSpawn must hold at least 28 entries.
         if (main_camera.transform.position.y > 50)
         {
-            a = Random.Range(4, 28);
+            ground_index = Random.Range(4, 28);
         }
         else
         {
-            a = Random.Range(0, 28);
+            ground_index = Random.Range(0, 28);
         }
-        Instantiate(GOSpawn[a], new Vector3(0, pos, 0), transform.rotation);
+        Instantiate(GOSpawn[ground_index], new Vector3(0, pos, 0), transform.rotation);
     }
 }

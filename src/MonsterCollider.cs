@@ -33,13 +33,13 @@ public class MonsterCollider : MonoBehaviour
     }
     void PLAYER_PREF()
     {
-        int temp = (int)ScoreManager.Meter;
-        PlayerPrefs.SetInt("Player Score", temp);
-        int a = PlayerPrefs.GetInt("HighScore", 0);
-        if (a < ScoreManager.Meter)
+        int score = (int)ScoreManager.Meter;
+        PlayerPrefs.SetInt("Player Score", score);
+        int high_score = PlayerPrefs.GetInt("HighScore", 0);
+        if (high_score < ScoreManager.Meter)
         {
-            Debug.Log("Temp " + a);
-            PlayerPrefs.SetInt("HighScore", temp);
+            Debug.Log("Temp " + high_score);
+            PlayerPrefs.SetInt("HighScore", score);
         }
     }
     private void OnTriggerEnter2D(Collider2D other)

@@ -10,14 +10,14 @@ public class MonsterSpawn : MonoBehaviour
 {
     public GameObject monster;
     public float spawnTime = 10.0f;
-    IEnumerator WaitFor5Second()
+    IEnumerator WaitFor30Second()
     {
         yield return new WaitForSeconds(30.0f);
         Spawn();
     }
     void Start()
     {
-        StartCoroutine(WaitFor5Second());
+        StartCoroutine(WaitFor30Second());
     }
 
     void Spawn()

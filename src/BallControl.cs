@@ -57,8 +57,7 @@ public class BallControl : MonoBehaviour
 
         // A missing "Sound" key reads as 0, so sound starts muted until the key is set to a
         // nonzero value.
-        int s = PlayerPrefs.GetInt("Sound"); 
-        if(s==0)//SOUND_OFF
+        if(PlayerPrefs.GetInt("Sound")==0)//SOUND_OFF
         {
             audio.mute = true;
             BG_Sound.mute = true;
@@ -212,9 +211,8 @@ public class BallControl : MonoBehaviour
             scale.y = 0.6f;
             transform.localScale = scale;
             StartCoroutine(DefaultSize());
-            Rigidbody2D rigidbody2D = other.gameObject.GetComponentInChildren<Rigidbody2D>();
             // Assumes the nest has a Rigidbody2D on itself or a child; a missing one throws here.
-            rigidbody2D.isKinematic = false;
+            other.gameObject.GetComponentInChildren<Rigidbody2D>().isKinematic = false;
         }
         else if (other.gameObject.tag == "Wood")
         {

@@ -8,7 +8,6 @@ using UnityEngine;
 public class OffScreenScript : MonoBehaviour
 {
     public GameObject Bob;
-    Vector3 pos;
 
     void Start()
     {

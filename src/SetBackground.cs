@@ -5,8 +5,7 @@ public class SetBackground : MonoBehaviour
 	void Start ()
     {
         // Scales by the pixel size divided by 9; on 1080x1920 that gives 120x213.
-        Vector2 resolute = new Vector2(Screen.width / 9, Screen.height / 9);
-        transform.localScale = resolute;
+        transform.localScale = new Vector2(Screen.width / 9, Screen.height / 9);
     }
 	
 	void Update ()
